@@ -1,0 +1,5 @@
+namespace Web.Models;
+
+public sealed record MenuGroup(
+    string Title,
+    List<MenuItem> Items);

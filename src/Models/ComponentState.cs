@@ -1,0 +1,8 @@
+namespace Web.Models;
+
+public enum ComponentState: int
+{
+    Loading,
+    Content,
+    Error
+}
