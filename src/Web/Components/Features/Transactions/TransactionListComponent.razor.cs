@@ -36,7 +36,7 @@ public sealed partial class TransactionListComponent : BaseLayout
 
     protected override void OnAfterRender(bool firstRender)
     {
-        if (!firstRender)
+        if (firstRender)
         {
             var breadcrumb = new Dictionary<string, string>
             {

@@ -39,6 +39,7 @@ public sealed class TransactionUpdateComponent : BaseLayout
 
     [Inject] public NavigationManager NavigationManager { get; set; } = null!;
     [Inject] public AddTransactionCommandHandler AddTransactionCommandHandler { get; set; } = null!;
+    [Inject] public UpdateTransactionCommandHandler UpdateTransactionCommandHandler { get; set; } = null!;
     [Inject] public GetTransactionByIdQueryHandler GetTransactionByIdQueryHandler { get; set; } = null!;
     [Inject] public GetSettingsQueryHandler GetSettingsQueryHandler { get; set; } = null!;
     [Inject] public GetVesselsQueryHandler GetVesselsQueryHandler { get; set; } = null!;
@@ -141,8 +142,8 @@ public sealed class TransactionUpdateComponent : BaseLayout
         TransactionView.TimeCharter = transaction.TimeCharter;
         TransactionView.PlaceOfDelivery = transaction.PlaceOfDelivery;
         TransactionView.PlaceOfReDelivery = transaction.PlaceOfReDelivery;
-        TransactionView.DateOfDelivery = transaction.DateOfDelivery.ToString("dd/MM/yyyy");
-        TransactionView.DateOfReDelivery = transaction.DateOfReDelivery?.ToString("dd/MM/yyyy");
+        TransactionView.DateOfDelivery = transaction.DateOfDelivery.ToString("yyyy-MM-dd");
+        TransactionView.DateOfReDelivery = transaction.DateOfReDelivery?.ToString("yyyy-MM-dd");
         TransactionView.DurationOfContractInDays = transaction.DurationOfContractInDays;
         TransactionView.DailyRate = transaction.DailyRate;
         TransactionView.TotalInvoiceAmount = transaction.TotalInvoiceAmount;
@@ -290,6 +291,13 @@ public sealed class TransactionUpdateComponent : BaseLayout
                         ? null
                         : DateTime.Parse(TransactionView.DateOfReDelivery), TransactionView.DurationOfContractInDays,
                     TransactionView.DailyRate, userId);
+                var operation = await UpdateTransactionCommandHandler.HandleAsync(updateTransactionCommand);
+                if (operation.HasError)
+                {
+                    AlertMessage = operation.Error.Description;
+                    AlertColor = Alert.Color.Danger;
+                    return;
+                }
             }
             NavigationManager.NavigateTo(GetFileUrl($"{nameof(Transaction).ToLower()}s"));
         }

@@ -9,7 +9,7 @@ using Web.Components.Bases.Buttons;
 using Web.Components.Bases.Containers.Modals;
 using Web.Components.Bases.Inputs.TextBoxes;
 using Web.Components.Bases.Misc;
-using Web.Components.Bases.Requests;
+using Web.Components.Bases.Containers.Tables;
 using Web.Components.Layout;
 using Web.Models.Views;
 
@@ -69,8 +69,7 @@ public sealed class ExchangeRateListComponent : BaseLayout
 
     protected override async Task OnInitializedAsync()
     {
-        CurrentModal = ModalDialog.None;
-        ExchangeRateView = new ExchangeRateView();
+        ToggleUpdateModal(false);
 
         await LoadExchangeRatesAsync();
     }
@@ -146,6 +145,7 @@ public sealed class ExchangeRateListComponent : BaseLayout
 
         Color = Alert.Color.Success;
         Message = StringUtils.OperationCompleted;
+        await LoadExchangeRatesAsync();
 
         ToggleUpdateModal(false);
         ExchangeRateView = new ExchangeRateView();
@@ -155,38 +155,42 @@ public sealed class ExchangeRateListComponent : BaseLayout
     {
         builder.OpenElement(0, "div");
         builder.AddAttribute(1, "class", "mb-4");
+        builder.OpenComponent<PrimaryButton>(54);
+        builder.AddComponentParameter(55, "Label", "Add New Exchange Rate");
+        builder.AddComponentParameter(56, "OnClick", new Action(() => ToggleUpdateModal(true)));
+        builder.CloseComponent();
         builder.OpenElement(2, "div");
         builder.AddAttribute(3, "class", "px-0 pt-0 pb-2");
 
         builder.OpenComponent<BaseTable<ExchangeRate>>(4);
-        builder.AddComponentParameter(5, "Data", _exchangeRates);
-        builder.AddComponentParameter(6, "RowTemplate", (RenderFragment<ExchangeRate>)(context => rowBuilder =>
+        builder.AddComponentParameter(5, "Items", _exchangeRates);
+        builder.AddComponentParameter(6, "Columns", (RenderFragment<ExchangeRate>)(context => rowBuilder =>
         {
             rowBuilder.OpenComponent<Column<ExchangeRate>>(7);
-            rowBuilder.AddComponentParameter(8, "Header", "S/N");
-            rowBuilder.AddComponentParameter(9, "ValueTemplate", (RenderFragment)(cellBuilder => cellBuilder.AddContent(10, _exchangeRates.IndexOf(context) + 1)));
+            rowBuilder.AddComponentParameter(8, "Title", "S/N");
+            rowBuilder.AddComponentParameter(9, "ChildContent", (RenderFragment)(cellBuilder => cellBuilder.AddContent(10, _exchangeRates.IndexOf(context) + 1)));
             rowBuilder.CloseComponent();
             rowBuilder.AddMarkupContent(11, "\r\n                ");
 
             rowBuilder.OpenComponent<Column<ExchangeRate>>(12);
-            rowBuilder.AddComponentParameter(13, "Header", "Value Date");
-            rowBuilder.AddComponentParameter(14, "ValueTemplate", (RenderFragment)(cellBuilder => cellBuilder.AddContent(15, context.ValueDate.ToString("dd-MM-yyyy"))));
+            rowBuilder.AddComponentParameter(13, "Title", "Value Date");
+            rowBuilder.AddComponentParameter(14, "ChildContent", (RenderFragment)(cellBuilder => cellBuilder.AddContent(15, context.ValueDate.ToString("dd-MM-yyyy"))));
             rowBuilder.CloseComponent();
             rowBuilder.AddMarkupContent(16, "\r\n                ");
 
             rowBuilder.OpenComponent<Column<ExchangeRate>>(17);
-            rowBuilder.AddComponentParameter(18, "Header", "Exchange Rate");
-            rowBuilder.AddComponentParameter(19, "ValueTemplate", (RenderFragment)(cellBuilder => cellBuilder.AddContent(20, context.Rate.ToString("n2"))));
+            rowBuilder.AddComponentParameter(18, "Title", "Exchange Rate");
+            rowBuilder.AddComponentParameter(19, "ChildContent", (RenderFragment)(cellBuilder => cellBuilder.AddContent(20, context.Rate.ToString("n2"))));
             rowBuilder.CloseComponent();
             rowBuilder.AddMarkupContent(21, "\r\n                ");
 
             rowBuilder.OpenComponent<Column<ExchangeRate>>(22);
-            rowBuilder.AddComponentParameter(23, "Header", "Actions");
-            rowBuilder.AddComponentParameter(24, "ValueTemplate", (RenderFragment)(cellBuilder =>
+            rowBuilder.AddComponentParameter(23, "Title", "Actions");
+            rowBuilder.AddComponentParameter(24, "ChildContent", (RenderFragment)(cellBuilder =>
             {
                 cellBuilder.OpenElement(25, "span");
                 cellBuilder.AddAttribute(26, "class", "d-flex align-items-center cursor-pointer gap-1 p-2");
-                cellBuilder.AddAttribute(27, "onclick", new Action(() => ToggleUpdateModal(true, context)));
+                cellBuilder.AddAttribute(27, "onclick", EventCallback.Factory.Create(this, () => ToggleUpdateModal(true, context)));
                 cellBuilder.AddMarkupContent(28, "<i class=\"fa fa-pencil\"></i> Edit\r\n                    ");
                 cellBuilder.CloseElement();
             }));

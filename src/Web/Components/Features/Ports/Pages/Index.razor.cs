@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Web.Components.Bases.Buttons;
-using Web.Components.Bases.Requests;
+using Web.Components.Bases.Containers.Tables;
 using Web.Components.Layout;
 using Web.Models.Views;
 
@@ -42,24 +42,24 @@ public sealed class PortListComponent : BaseLayout
         builder.AddAttribute(3, "class", "px-0 pt-0 pb-2");
 
         builder.OpenComponent<BaseTable<Port>>(4);
-        builder.AddComponentParameter(5, "Data", _ports);
-        builder.AddComponentParameter(6, "RowTemplate", (RenderFragment<Port>)(context => rowBuilder =>
+        builder.AddComponentParameter(5, "Items", _ports);
+        builder.AddComponentParameter(6, "Columns", (RenderFragment<Port>)(context => rowBuilder =>
         {
             rowBuilder.OpenComponent<Column<Port>>(7);
-            rowBuilder.AddComponentParameter(8, "Header", "S/N");
-            rowBuilder.AddComponentParameter(9, "ValueTemplate", (RenderFragment)(cellBuilder => cellBuilder.AddContent(10, _ports.IndexOf(context) + 1)));
+            rowBuilder.AddComponentParameter(8, "Title", "S/N");
+            rowBuilder.AddComponentParameter(9, "ChildContent", (RenderFragment)(cellBuilder => cellBuilder.AddContent(10, _ports.IndexOf(context) + 1)));
             rowBuilder.CloseComponent();
             rowBuilder.AddMarkupContent(11, "\r\n                ");
 
             rowBuilder.OpenComponent<Column<Port>>(12);
-            rowBuilder.AddComponentParameter(13, "Header", "Name");
-            rowBuilder.AddComponentParameter(14, "Value", "Port Name");
+            rowBuilder.AddComponentParameter(13, "Title", "Name");
+            rowBuilder.AddComponentParameter(14, "Name", "Name");
             rowBuilder.CloseComponent();
             rowBuilder.AddMarkupContent(15, "\r\n                ");
 
             rowBuilder.OpenComponent<Column<Port>>(16);
-            rowBuilder.AddComponentParameter(17, "Header", "Actions");
-            rowBuilder.AddComponentParameter(18, "ValueTemplate", (RenderFragment)(cellBuilder =>
+            rowBuilder.AddComponentParameter(17, "Title", "Actions");
+            rowBuilder.AddComponentParameter(18, "ChildContent", (RenderFragment)(cellBuilder =>
             {
                 cellBuilder.OpenComponent<BaseButton>(19);
                 cellBuilder.AddComponentParameter(20, "CssClass", "btn btn-default");

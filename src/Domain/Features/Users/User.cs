@@ -1,0 +1,6 @@
+namespace Domain.Features.Users;
+
+public sealed class User
+{
+    public int Id { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Utils;
+
+public static class StringUtils
+{
+    public static readonly string OperationCompleted = "Operation completed successfully.";
+}
