@@ -28,7 +28,6 @@ public sealed class AddTransactionCommandHandler(ApplicationDbContext context)
             ExchangeRate = currentRate.Value?.Rate ?? 0,
             DateCreated = DateTime.UtcNow
         };
-        context.Transactions.Add(transaction);
 
         return await TransactionWriter.SaveAsync(context, transaction, command);
     }

@@ -1,6 +1,6 @@
 using Application.Data;
+using Application.Features.Settings.Queries;
 using Domain.Features.Transactions;
-using Microsoft.EntityFrameworkCore;
 using Shared.Results;
 
 namespace Application.Features.Transactions.Commands;
@@ -22,13 +22,13 @@ public interface ITransactionCommand
 
 internal static class TransactionWriter
 {
-    /// <summary>Copies the command onto the transaction, works out its amounts from the settings and saves it.</summary>
+    /// <summary>Copies the command onto the transaction, works out its amounts from the settings and stores it.</summary>
     public static async Task<Result> SaveAsync(ApplicationDbContext context, Transaction transaction, ITransactionCommand command)
     {
-        var setting = await context.Settings.OrderBy(x => x.Id).FirstOrDefaultAsync();
-        if (setting is null)
+        var settings = await new GetSettingsQueryHandler(context).HandleAsync();
+        if (settings.HasError)
         {
-            return Result.Failure("Settings not found.");
+            return settings;
         }
 
         transaction.InvoiceNumber = command.InvoiceNumber;
@@ -43,7 +43,12 @@ internal static class TransactionWriter
         transaction.DailyRate = command.DailyRate;
         transaction.UserId = command.UserId;
         transaction.TotalInvoiceAmount = command.DailyRate * command.DurationOfContractInDays;
-        transaction.CabotageFee = (setting.CabotageFeeInPercentage / 100) * transaction.TotalInvoiceAmount;
+        transaction.CabotageFee = (settings.Value.CabotageFeeInPercentage / 100) * transaction.TotalInvoiceAmount;
+
+        if (transaction.Id == 0)
+        {
+            context.Transactions.Add(transaction);
+        }
 
         await context.SaveChangesAsync();
         return Result.Success();
