@@ -168,6 +168,7 @@ public sealed class JobTests : AppTestContext
         Input(cut, "Enter Cabotage Fee in Percentage").Input("7.5");
         Input(cut, "Enter Daily Rate").Input("6000");
         Button(cut, "Save Changes").Click();
+        Assert.Equal("Successfully updated settings...", cut.Find(".alert").TextContent.Trim());
 
         using var db = NewDb();
         var setting = db.Settings.Single();

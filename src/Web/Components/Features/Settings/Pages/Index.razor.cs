@@ -110,6 +110,11 @@ public sealed class SettingsComponent : BaseLayout
         builder.CloseElement();
         builder.AddMarkupContent(22, "\n\n        ");
 
+        builder.OpenComponent<Alert>(26);
+        builder.AddComponentParameter(27, "Type", Color);
+        builder.AddComponentParameter(28, "Message", Message);
+        builder.CloseComponent();
+
         builder.OpenComponent<PrimaryButton>(23);
         builder.AddComponentParameter(24, "Label", "Save Changes");
         builder.AddComponentParameter(25, "OnClick", new Action(async () => await UpdateSettingsAsync()));
