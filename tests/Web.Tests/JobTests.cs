@@ -79,6 +79,8 @@ public sealed class JobTests : AppTestContext
         Input(cut, "Enter invoice number").Input("INV-100");
         Input(cut, "Enter time charter").Input("TC-100");
         cut.FindAll("input[type=date]")[0].Input("2026-12-01");
+        Input(cut, "Enter duration of contract(in days)").Input("twelve");
+        Assert.Equal("0.00", Input(cut, "Total invoice amount").GetAttribute("value"));
         Input(cut, "Enter duration of contract(in days)").Input("12");
 
         var shown = cut.FindAll("input[disabled]").Select(x => x.GetAttribute("value")).ToList();
@@ -94,7 +96,7 @@ public sealed class JobTests : AppTestContext
     }
 
     [Fact]
-    public void View_transaction_shows_its_fields_without_save()
+    public void View_transaction_shows_its_fields_without_save_and_a_new_one_starts_empty()
     {
         var id = SeedTransaction(DateTime.UtcNow, 3000, 60);
 
@@ -104,6 +106,9 @@ public sealed class JobTests : AppTestContext
         Assert.Equal("2026-11-02", cut.FindAll("input[type=date]")[0].GetAttribute("value"));
         Assert.Equal("3,000.00", Input(cut, "Total invoice amount").GetAttribute("value"));
         Assert.DoesNotContain(cut.FindAll("button"), b => b.TextContent.Contains("Save Changes"));
+
+        cut.Render(p => p.Add(x => x.Id, null).Add(x => x.Action, null));
+        Assert.Equal("", Input(cut, "Enter invoice number").GetAttribute("value"));
     }
 
     [Fact]
@@ -134,6 +139,12 @@ public sealed class JobTests : AppTestContext
         Assert.Equal("Value date is required.", cut.Find(".modal .alert").TextContent.Trim());
 
         cut.Find(".modal input[type=date]").Input("2026-12-01");
+        cut.Find(".modal-footer button").Click();
+        Assert.Equal("Exchange rate is required.", cut.Find(".modal .alert").TextContent.Trim());
+        Input(cut, "Specify exchange rate").Input("abc");
+        cut.Find(".modal-footer button").Click();
+        Assert.Equal("Invalid exchange rate.", cut.Find(".modal .alert").TextContent.Trim());
+
         Input(cut, "Specify exchange rate").Input("1500.5");
         cut.Find(".modal-footer button").Click();
         Assert.Empty(cut.FindAll(".modal"));
@@ -165,6 +176,10 @@ public sealed class JobTests : AppTestContext
         var cut = Render<SettingsComponent>();
         Assert.Equal("2.0", Input(cut, "Enter Cabotage Fee in Percentage").GetAttribute("value"));
 
+        Input(cut, "Enter Cabotage Fee in Percentage").Input("abc");
+        Button(cut, "Save Changes").Click();
+        Assert.Equal("Invalid cabotage fee in percentage or daily rate.", cut.Find(".alert").TextContent.Trim());
+
         Input(cut, "Enter Cabotage Fee in Percentage").Input("7.5");
         Input(cut, "Enter Daily Rate").Input("6000");
         Button(cut, "Save Changes").Click();
@@ -173,6 +188,12 @@ public sealed class JobTests : AppTestContext
         using var db = NewDb();
         var setting = db.Settings.Single();
         Assert.Equal((7.5m, 6000m), (setting.CabotageFeeInPercentage, setting.DailyRate));
+
+        db.Settings.Remove(setting);
+        db.SaveChanges();
+        cut = Render<SettingsComponent>();
+        Button(cut, "Save Changes").Click();
+        Assert.Equal("Settings not found.", cut.Find(".alert").TextContent.Trim());
     }
 
     [Fact]

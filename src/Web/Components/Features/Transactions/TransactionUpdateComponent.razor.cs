@@ -114,7 +114,11 @@ public sealed class TransactionUpdateComponent : BaseLayout
         AlertMessage = string.Empty;
 
         if (Id == null)
+        {
+            if (TransactionView.Id > 0)
+                await InitializeDefaultsAsync();
             return;
+        }
 
         var query = new GetTransactionByIdQuery(Id.Value);
         var result = await GetTransactionByIdQueryHandler.HandleAsync(query);
@@ -467,7 +471,7 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.OpenComponent<BaseTextBox>(97);
         builder.AddComponentParameter(98, "value", durationOfContractInDays);
         builder.AddComponentParameter(99, "ValueChanged", EventCallback.Factory.Create<string>(this, args =>
-            TransactionView.DurationOfContractInDays = string.IsNullOrWhiteSpace(args) ? 0 : int.Parse(args)));
+            TransactionView.DurationOfContractInDays = int.TryParse(args, out var days) ? days : 0));
         builder.AddComponentParameter(100, "Placeholder", "Enter duration of contract(in days)");
         builder.AddComponentReferenceCapture(101, value => DurationOfContractInDaysTextBox = (BaseTextBox)value);
         builder.CloseComponent();

@@ -100,17 +100,17 @@ public sealed class ExchangeRateListComponent : BaseLayout
             return;
         }
 
-        if (string.IsNullOrWhiteSpace(ExchangeRateView.ValueDate))
+        if (string.IsNullOrWhiteSpace(ExchangeRateView.Rate))
         {
             Color = Alert.Color.Danger;
-            Message = "Value date is required.";
+            Message = "Exchange rate is required.";
             return;
         }
 
-        if (!DateTime.TryParse(ExchangeRateView.ValueDate, out parsedDate))
+        if (!decimal.TryParse(ExchangeRateView.Rate, out decimal parsedRate))
         {
             Color = Alert.Color.Danger;
-            Message = "Invalid value date.";
+            Message = "Invalid exchange rate.";
             return;
         }
 

@@ -54,11 +54,26 @@ public sealed class SettingsComponent : BaseLayout
 
     private async ValueTask UpdateSettingsAsync()
     {
+        if (!int.TryParse(SettingsView.Id, out var id))
+        {
+            Color = Alert.Color.Danger;
+            Message = "Settings not found.";
+            return;
+        }
+
+        if (!decimal.TryParse(SettingsView.CabotageFeeInPercentage, out var cabotageFeeInPercentage)
+            || !decimal.TryParse(SettingsView.DailyRate, out var dailyRate))
+        {
+            Color = Alert.Color.Danger;
+            Message = "Invalid cabotage fee in percentage or daily rate.";
+            return;
+        }
+
         UpdateSettingsCommand settingCommand = new UpdateSettingsCommand
         (
-            int.Parse(SettingsView.Id),
-            decimal.Parse(SettingsView.CabotageFeeInPercentage),
-            decimal.Parse(SettingsView.DailyRate)
+            id,
+            cabotageFeeInPercentage,
+            dailyRate
         );
 
         Color = Alert.Color.Info;
