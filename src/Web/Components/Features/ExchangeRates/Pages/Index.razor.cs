@@ -124,15 +124,15 @@ public sealed class ExchangeRateListComponent : BaseLayout
                     new UpdateExchangeRateCommand
                     (
                         ExchangeRateView.Id,
-                        DateTime.Parse(ExchangeRateView.ValueDate),
-                        decimal.Parse(ExchangeRateView.Rate)
+                        parsedDate,
+                        parsedRate
                     )
                   )
                 : await AddExchangeRateCommandHandler.HandleAsync(
                     new AddExchangeRateCommand
                     (
-                        DateTime.Parse(ExchangeRateView.ValueDate),
-                        decimal.Parse(ExchangeRateView.Rate)
+                        parsedDate,
+                        parsedRate
                      )
                   );
 
