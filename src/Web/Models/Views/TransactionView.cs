@@ -34,7 +34,7 @@ public sealed class TransactionView
         set
         {
             _durationOfContractInDays = value;
-            OnCabotageFeeInPercentageChanged?.Invoke();
+            OnAmountInputChanged?.Invoke();
         }
     }
 
@@ -44,7 +44,7 @@ public sealed class TransactionView
         set
         {
             _dailyRate = value;
-            OnCabotageFeeInPercentageChanged?.Invoke();
+            OnAmountInputChanged?.Invoke();
         }
     }
 
@@ -56,7 +56,7 @@ public sealed class TransactionView
         set
         {
             _cabotageFeeInPercentage = value;
-            OnCabotageFeeInPercentageChanged?.Invoke();
+            OnAmountInputChanged?.Invoke();
         }
     }
 
@@ -64,5 +64,5 @@ public sealed class TransactionView
 
     public decimal ExchangeRate { get; set; }
 
-    public Action? OnCabotageFeeInPercentageChanged { get; set; }
+    public Action? OnAmountInputChanged { get; set; }
 }

@@ -29,9 +29,9 @@ public sealed class PortListComponent : BaseLayout
         Dictionary<string, string> links = new Dictionary<string, string> { { "#", "Ports" } };
         SetBreadcrumb(links);
 
-        var _portResult = await GetPortsQueryHandler.HandleAsync();
+        var portResult = await GetPortsQueryHandler.HandleAsync();
 
-        _ports = _portResult.Value!;
+        _ports = portResult.Value!;
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -57,26 +57,26 @@ public sealed partial class TransactionListComponent : BaseLayout
 
     private async ValueTask LoadTransactionsAsync()
     {
-        var getTransactions = await GetTransactionsQueryHandler.HandleAsync();
-        if (getTransactions.IsSuccess)
+        var transactionsResult = await GetTransactionsQueryHandler.HandleAsync();
+        if (transactionsResult.IsSuccess)
         {
-            _transactions = getTransactions.Value;
+            _transactions = transactionsResult.Value;
 
             DateTime today = DateTime.UtcNow;
             var sevenDaysAgo = today.AddDays(-7).Date;
 
-            var _totalInvoiceAmountAllTime = _transactions.Sum(x => x.TotalInvoiceAmount);
-            var _totalInvoiceAmountPast7days = _transactions.Where(x => x.DateCreated.Date >= sevenDaysAgo).Where(x => x.DateCreated.Date <= today).Sum(x => x.TotalInvoiceAmount);
+            var totalInvoiceAmountAllTime = _transactions.Sum(x => x.TotalInvoiceAmount);
+            var totalInvoiceAmountPast7days = _transactions.Where(x => x.DateCreated.Date >= sevenDaysAgo).Where(x => x.DateCreated.Date <= today).Sum(x => x.TotalInvoiceAmount);
             
-            var _totalCabotageAmountAllTime = _transactions.Sum(x => x.CabotageFee);
-            var _totalCabotageAmountPast7days = _transactions.Where(x => x.DateCreated.Date >= sevenDaysAgo).Where(x => x.DateCreated.Date <= today).Sum(x => x.CabotageFee);
+            var totalCabotageAmountAllTime = _transactions.Sum(x => x.CabotageFee);
+            var totalCabotageAmountPast7days = _transactions.Where(x => x.DateCreated.Date >= sevenDaysAgo).Where(x => x.DateCreated.Date <= today).Sum(x => x.CabotageFee);
 
             SummaryViewCardItems =
             [
-                new ItemSummary("Tot. Invoice Amt (Mill)", _totalInvoiceAmountAllTime, 0),
-                new ItemSummary("Avr. Invoice Amt (7 Days)", _totalInvoiceAmountPast7days, 0),
-                new ItemSummary("Tot. Cabotage Fee (Mill)", _totalCabotageAmountAllTime, 0),
-                new ItemSummary("Avr. Cabotage Fee (7 Days)", _totalCabotageAmountPast7days, 0)
+                new ItemSummary("Tot. Invoice Amt (Mill)", totalInvoiceAmountAllTime, 0),
+                new ItemSummary("Avr. Invoice Amt (7 Days)", totalInvoiceAmountPast7days, 0),
+                new ItemSummary("Tot. Cabotage Fee (Mill)", totalCabotageAmountAllTime, 0),
+                new ItemSummary("Avr. Cabotage Fee (7 Days)", totalCabotageAmountPast7days, 0)
             ];
         }        
     } //END OF METHOD

@@ -57,7 +57,7 @@ public sealed class TransactionUpdateComponent : BaseLayout
 
     #endregion
 
-    #region PropertyMemberss
+    #region PropertyMembers
 
     public Alert.Color AlertColor { get; set; } = Alert.Color.None;
     public string AlertMessage { get; set; } = string.Empty;
@@ -92,12 +92,12 @@ public sealed class TransactionUpdateComponent : BaseLayout
 
     protected override async Task OnInitializedAsync()
     {
-        var url = new Dictionary<string, string>
+        var breadcrumb = new Dictionary<string, string>
         {
             { "transactions", $"{nameof(Transaction)}s" },
             { "#", Id == null ? $"Add New {nameof(Transaction)}" : $"Edit {nameof(Transaction)}" }
         };
-        SetBreadcrumb(url);
+        SetBreadcrumb(breadcrumb);
 
         var user = UIStateService.Get<User>(GlobalConstants.CurrentUser);
         if (user != null)
@@ -166,7 +166,7 @@ public sealed class TransactionUpdateComponent : BaseLayout
         await LoadCompaniesAsync();
         await LoadPortsAsync();
 
-        TransactionView.OnCabotageFeeInPercentageChanged = () =>
+        TransactionView.OnAmountInputChanged = () =>
         {
             if (TransactionView.DailyRate > 0
                 && TransactionView.DurationOfContractInDays > 0)
