@@ -1,6 +1,6 @@
 namespace Web.Models;
 
-public enum ComponentState: int
+public enum ComponentState
 {
     Loading,
     Content,

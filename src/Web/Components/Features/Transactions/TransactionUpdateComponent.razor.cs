@@ -431,10 +431,9 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.AddMarkupContent(70, "\n        ");
 
         builder.AddMarkupContent(71, "<label>Date of Delivery</label>");
-        var dateOfDelivery = TransactionView.DateOfDelivery;
         builder.OpenComponent<BaseTextBox>(72);
         builder.AddComponentParameter(73, "Type", "date");
-        builder.AddComponentParameter(74, "value", dateOfDelivery);
+        builder.AddComponentParameter(74, "value", TransactionView.DateOfDelivery);
         builder.AddComponentParameter(75, "ValueChanged", EventCallback.Factory.Create<string>(this, args => TransactionView.DateOfDelivery = args));
         builder.AddComponentParameter(76, "Placeholder", "Specify date of delivery");
         builder.AddComponentReferenceCapture(77, value => DateOfDeliveryTextBox = (BaseTextBox)value);
@@ -446,10 +445,9 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.AddAttribute(80, "class", "col-md-6");
 
         builder.AddMarkupContent(81, "<label>Date of ReDelivery</label>");
-        var dateOfReDelivery = TransactionView.DateOfReDelivery == null ? string.Empty : TransactionView.DateOfReDelivery;
         builder.OpenComponent<BaseTextBox>(82);
         builder.AddComponentParameter(83, "Type", "date");
-        builder.AddComponentParameter(84, "value", dateOfReDelivery);
+        builder.AddComponentParameter(84, "value", TransactionView.DateOfReDelivery ?? string.Empty);
         builder.AddComponentParameter(85, "ValueChanged", EventCallback.Factory.Create<string>(this, args => TransactionView.DateOfReDelivery = args));
         builder.AddComponentParameter(86, "Placeholder", "Specify date of delivery");
         builder.AddComponentReferenceCapture(87, value => DateOfReDeliveryTextBox = (BaseTextBox)value);
@@ -457,9 +455,8 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.AddMarkupContent(88, "\n        \n        ");
 
         builder.AddMarkupContent(89, "<label>Daily Rate</label>");
-        var dailyRate = TransactionView.DailyRate.ToString("n2");
         builder.OpenComponent<BaseTextBox>(90);
-        builder.AddComponentParameter(91, "value", dailyRate);
+        builder.AddComponentParameter(91, "value", TransactionView.DailyRate.ToString("n2"));
         builder.AddComponentParameter(92, "Placeholder", "Enter daily rate");
         builder.AddComponentParameter(93, "IsReadOnly", true);
         builder.AddComponentReferenceCapture(94, value => DailyRateTextBox = (BaseTextBox)value);
@@ -467,9 +464,8 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.AddMarkupContent(95, "\n\n        ");
 
         builder.AddMarkupContent(96, "<label>Duration of Contract(in days)</label>");
-        var durationOfContractInDays = TransactionView.DurationOfContractInDays.ToString();
         builder.OpenComponent<BaseTextBox>(97);
-        builder.AddComponentParameter(98, "value", durationOfContractInDays);
+        builder.AddComponentParameter(98, "value", TransactionView.DurationOfContractInDays.ToString());
         builder.AddComponentParameter(99, "ValueChanged", EventCallback.Factory.Create<string>(this, args =>
             TransactionView.DurationOfContractInDays = int.TryParse(args, out var days) ? days : 0));
         builder.AddComponentParameter(100, "Placeholder", "Enter duration of contract(in days)");
@@ -478,9 +474,8 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.AddMarkupContent(102, "\n\n        ");
 
         builder.AddMarkupContent(103, "<label>Total Invoice Amount</label>");
-        var totalInvoiceAmount = TransactionView.TotalInvoiceAmount.ToString("n2");
         builder.OpenComponent<BaseTextBox>(104);
-        builder.AddComponentParameter(105, "value", totalInvoiceAmount);
+        builder.AddComponentParameter(105, "value", TransactionView.TotalInvoiceAmount.ToString("n2"));
         builder.AddComponentParameter(106, "IsReadOnly", true);
         builder.AddComponentParameter(107, "Placeholder", "Total invoice amount");
         builder.AddComponentReferenceCapture(108, value => TotalInvoiceAmountTextBox = (BaseTextBox)value);
@@ -488,9 +483,8 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.AddMarkupContent(109, "\n\n        ");
 
         builder.AddMarkupContent(110, "<label>Cabotage Fee</label>");
-        var cabotageFee = TransactionView.CabotageFee.ToString("n2");
         builder.OpenComponent<BaseTextBox>(111);
-        builder.AddComponentParameter(112, "value", cabotageFee);
+        builder.AddComponentParameter(112, "value", TransactionView.CabotageFee.ToString("n2"));
         builder.AddComponentParameter(113, "IsReadOnly", true);
         builder.AddComponentParameter(114, "Placeholder", "Total invoice amount");
         builder.AddComponentReferenceCapture(115, value => CabotageFeeTextBox = (BaseTextBox)value);
@@ -498,9 +492,8 @@ public sealed class TransactionUpdateComponent : BaseLayout
         builder.AddMarkupContent(116, "\n\n        ");
 
         builder.AddMarkupContent(117, "<label>Exchange Rate</label>");
-        var exchangeRate = TransactionView.ExchangeRate.ToString("n2");
         builder.OpenComponent<BaseTextBox>(118);
-        builder.AddComponentParameter(119, "value", exchangeRate);
+        builder.AddComponentParameter(119, "value", TransactionView.ExchangeRate.ToString("n2"));
         builder.AddComponentParameter(120, "IsReadOnly", true);
         builder.AddComponentParameter(121, "Placeholder", "Total invoice amount");
         builder.AddComponentReferenceCapture(122, value => ExchangeRateTextBox = (BaseTextBox)value);

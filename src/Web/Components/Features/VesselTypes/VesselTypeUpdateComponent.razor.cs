@@ -1,6 +1,7 @@
 using Application.Features.VesselTypes.Commands;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
+using Shared.Utils;
 using Web.Components.Bases.Buttons;
 using Web.Components.Bases.Inputs.TextBoxes;
 using Web.Components.Bases.Misc;
@@ -62,7 +63,7 @@ namespace Web.Components.Features.VesselTypes
                 return;
             }
 
-            Message = "Operation completed successfully.";
+            Message = StringUtils.OperationCompleted;
             AlertColor = Alert.Color.Success;
             VesselTypeView.Id = string.Empty;
             VesselTypeView.Description = string.Empty;
